@@ -3,6 +3,14 @@ using AL4;
 
 namespace AL4_project
 {
+  #region SECTION 2 — SIGNATURES (methods-class method declarations)
+  public class Methods_C_System_functions : Methods_AL4_object
+  {
+    public Methods_C_System_functions(C_System_functions obj_this) { this.This_obj = obj_this;  }
+    public Methods_C_System_functions () {}
+  }
+  #endregion
+
   #region SECTION 1 — CLASS INTERFACE: C_System_functions
   public class C_System_functions : AL4_object
   {

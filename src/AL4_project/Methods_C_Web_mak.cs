@@ -55,7 +55,6 @@ namespace AL4_project
       "\r\n" + "/tDIRECTORY or /t" + '"' + "" + "DIRECTORY" + '"' + " - set target directory" + "\r\n" +
       "/p - pause after success execution" + "\r\n" + "/v - verbose output to debug source" + "\r\n" +
       "/c - compare with files in directory1 which is not a source" + "\r\n");
-     return;
     } //if
     ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj.write).F_target = "Generated";
     for (X_I = 0, X_J = X_Command_line.Length - 1 + 1; X_I < X_J; X_I++) {
@@ -310,7 +309,7 @@ namespace AL4_project
     } //if
     ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_Replace_fr.Clear();
     ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_Replace_to.Clear();
-    ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj.write).F_out_set_line = 0;
+    ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj.write).F_out_set_line = -1;
     // The current path and filter are saved and restored in finally, so nested or later calls see
     // their previous values.
     string X_Data_0 = ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_current_file_path;
@@ -399,9 +398,6 @@ namespace AL4_project
         if (AL4.AL4_system.CompareSubstrWithStr(X_S, X_I3, X_I3 + 1, "$$") == 0) {
          if (AL4.AL4_system.CompareSubstrWithStr(X_S, X_I3, X_I3 + 4, "$$IF?") == 0) {
           this.THIS.Do.M_verbose_if(AL4.AL4_system.Substring(X_S, X_I3 + 5, X_S.Length - 1), X_Skip);
-          // $$IF? and $$END both close an open definition at this column, so a definition cannot
-          // span across a conditional.
-          this.THIS.Do.M_finish_def(X_K, X_I3, false);
           X_Do_out = AL4_project.C_Web_mak.M_scan_and_compare_filters(X_S, X_I3, X_Filter);
           X_Skip = !X_Do_out;
           X_S = this.THIS.Do.M_skip_filters(X_S, X_I3);
@@ -437,13 +433,14 @@ namespace AL4_project
           X_Outp = AL4_project.C_String_functions.M_Trailing_slash(AL4_project.C_File_path
            .M_Extract_path(((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_output)) + X_Dname;
           X_Outp = AL4_project.C_Web_mak.M_htm_ext(X_Outp);
-          X_S = AL4.AL4_system.Substring(X_S, 0, X_I3 - 1) + AL4_project.C_Web_mak.M_spaces(6) +
+          X_S = AL4.AL4_system.Substring(X_S, 0, X_I3 - 1) + AL4_project.C_Web_mak.M_spaces(6 + X_Dname.Length) +
            AL4.AL4_system.Substring(X_S, X_I3 + 6 + X_Dname.Length, X_S.Length - 1);
          } //if
          else if (!X_Skip && AL4.AL4_system.CompareSubstrWithStr(X_S, X_I3, X_I3 + 9, "$$CONTENT:") == 0) {
           ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj.write).F_content = AL4_project.C_Web_mak.M_scan_name(
            X_S, X_I3 + 10);
-          X_S = AL4.AL4_system.Substring(X_S, 0, X_I3 - 1) + AL4_project.C_Web_mak.M_spaces(10) +
+          X_S = AL4.AL4_system.Substring(X_S, 0, X_I3 - 1) + AL4_project.C_Web_mak.M_spaces(10 +
+           ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_content.Length) +
            AL4.AL4_system.Substring(X_S, X_I3 + 10 + ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_content
            .Length, X_S.Length - 1);
          } //if
@@ -519,8 +516,9 @@ namespace AL4_project
          AL4.AL4_system.check_long_operation();
         } //if
         // Directives are blanked with spaces of the same length rather than cut out, so positions
-        // already computed on the line, including the scan index, stay valid.
-        if (AL4.AL4_system.CompareSubstrWithStr(X_S, X_I5, X_I5 + 1, "$$") == 0) {
+        // already computed on the line, including the scan index, stay valid. A line holding
+        // "href=" goes through the branches char by char, so a link can be rewritten by $$REF?.
+        if (AL4.AL4_system.CompareSubstrWithStr(X_S, X_I5, X_I5 + 1, "$$") == 0 || X_S.Contains("href=")) {
          if (AL4.AL4_system.CompareSubstrWithStr(X_S, X_I5, X_I5 + 6, "$$STOP!") == 0) {
           X_Stop = true;
           break;
@@ -539,6 +537,8 @@ namespace AL4_project
          } //if
          else if (!X_Skip && AL4.AL4_system.CompareSubstrWithStr(X_S, X_I5, X_I5 + 4, "$$END") == 0) {
           X_In_def = false;
+          X_S = AL4.AL4_system.Substring(X_S, 0, X_I5 - 1) + AL4_project.C_Web_mak.M_spaces(5) +
+           AL4.AL4_system.Substring(X_S, X_I5 + 5, X_S.Length - 1);
          } //if
          else if (!X_Skip && !X_In_def && AL4.AL4_system.CompareSubstrWithStr(X_S, X_I5, X_I5 + 2, "$$-") ==
           0) {
@@ -555,8 +555,13 @@ namespace AL4_project
           X_Outp = AL4_project.C_String_functions.M_Trailing_slash(AL4_project.C_File_path
            .M_Extract_path(((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_output)) + X_Dname;
           X_Outp = AL4_project.C_Web_mak.M_htm_ext(X_Outp);
-          X_S = AL4.AL4_system.Substring(X_S, 0, X_I5 - 1) + AL4_project.C_Web_mak.M_spaces(6) +
+          X_S = AL4.AL4_system.Substring(X_S, 0, X_I5 - 1) + AL4_project.C_Web_mak.M_spaces(6 + X_Dname.Length) +
            AL4.AL4_system.Substring(X_S, X_I5 + 6 + X_Dname.Length, X_S.Length - 1);
+         } //if
+         else if (!X_Skip && AL4.AL4_system.CompareSubstrWithStr(X_S, X_I5, X_I5 + 9, "$$CONTENT:") == 0) {
+          X_Dname = AL4_project.C_Web_mak.M_scan_name(X_S, X_I5 + 10);
+          X_S = AL4.AL4_system.Substring(X_S, 0, X_I5 - 1) + AL4_project.C_Web_mak.M_spaces(10 + X_Dname.Length) +
+           AL4.AL4_system.Substring(X_S, X_I5 + 10 + X_Dname.Length, X_S.Length - 1);
          } //if
          else if (AL4.AL4_system.CompareSubstrWithStr(X_S, X_I5, X_I5 + 5, "$$REF?") == 0) {
           X_Ref1 = AL4_project.C_Web_mak.M_scan_name(X_S, X_I5 + 6);
@@ -566,11 +571,13 @@ namespace AL4_project
            1 + X_Ref2.Length) + AL4.AL4_system.Substring(X_S, X_I5 + 6 + X_Ref1.Length + 1 + X_Ref2.Length,
            X_S.Length - 1);
          } //if
-         else if (!X_Skip && AL4.AL4_system.CompareSubstrWithStr(X_S, X_I5, X_I5 + 4, "href=") == 0 && !"".Equals(
-          X_Ref)) {
+         else if (!X_Skip && !X_In_def && AL4.AL4_system.CompareSubstrWithStr(X_S, X_I5, X_I5 + 4, "href=") == 0 &&
+          !"".Equals(X_Ref)) {
           X_Ref1 = AL4_project.C_Web_mak.M_scan_name(X_S, X_I5 + 5);
           X_S = AL4.AL4_system.Substring(X_S, 0, X_I5 - 1) + AL4_project.C_Web_mak.M_spaces(5 + X_Ref1.Length) +
            AL4.AL4_system.Substring(X_S, X_I5 + 5 + X_Ref1.Length, X_S.Length - 1);
+          // Skips the blanked href target, which is emitted here with its rewritten name.
+          X_I5 = X_I5 + 4 + X_Ref1.Length;
           X_Ref1 = AL4_project.C_String_functions.M_Replace(X_Ref1, ".htm", X_Ref + ".htm");
           X_Cont = X_Cont + "href=" + X_Ref1;
          } //if
@@ -1012,10 +1019,12 @@ namespace AL4_project
     ((AL4_project.C_Text_file) X_F.Obj.write).F_Path = AL4_project.C_File_path.M_Extract_path(
      ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_current_file_path) + X_File_n;
     ((AL4_project.C_Text_file) X_F.Obj.write).F_Encoding = 2;
-    // A missing include is reported and waits for Enter, and the load then still runs, so the
-    // include may add no lines.
+    // A missing include is reported, counted as an error and waits for Enter, and the load then
+    // still runs, so the include may add no lines.
     if (!AL4_project.C_File_path.M_Exists(((AL4_project.C_Text_file) X_F.Obj).F_Path)) {
      AL4.AL4_system.Write("file to include is not found: " + ((AL4_project.C_Text_file) X_F.Obj).F_Path);
+     ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj.write).F_errors =
+      ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_errors + 1;
      Console.ReadLine();
     } //if
     X_Lines.Delete_range(0, int.MaxValue);
@@ -1312,6 +1321,10 @@ namespace AL4_project
     if ((AL4.AL4_system.global_activity_counter = AL4.AL4_system.global_activity_counter - 1) < 0) {
      AL4.AL4_system.check_long_operation();
     } //if
+    // Classes are read up to the end of the tag, as M_is_class_BB reads them.
+    if (">".Equals(AL4.AL4_system.Single_symbol(X_LS, X_I))) {
+     return X_Cls_bad;
+    } //if
     if (AL4.AL4_system.CompareSubstrWithStr(X_LS, X_I, X_I + 6, " class=") != 0) {
      continue;
     } //if
@@ -1391,11 +1404,16 @@ namespace AL4_project
       } //if
      } //for
     } //if
-    ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj.write).F_source.set_str(X_Y2, AL4.AL4_system.Substring(
+    // When the cell ends on its own line, the text before it is joined there with the text after it.
+    ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj.write).F_source.set_str(X_Y2, (X_Y2 == X_Y ? AL4.AL4_system
+     .Substring(((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_source.get_str(X_Y), 0, X_X - 1) : "") +
+     AL4.AL4_system.Substring(
      ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_source.get_str(X_Y2), X_X2 + 1,
      ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_source.get_str(X_Y2).Length - 1));
+    if (X_Y2 != X_Y) {
     ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj.write).F_source.set_str(X_Y, AL4.AL4_system.Substring(
      ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_source.get_str(X_Y), 0, X_X - 1));
+    } //if
     // Lines fully inside the cell are deleted from the bottom up so the indexes still to be
     // removed stay valid.
     for (X_I2 = X_Y2 - 1; X_I2 > X_Y; X_I2--) {
