@@ -1404,7 +1404,7 @@ namespace AL4_project
       } //if
      } //for
     } //if
-    // When the cell ends on its own line, the text before it is joined there with the text after it.
+    // When the cell ends on the line where it starts, the text before it is joined with the text after it.
     ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj.write).F_source.set_str(X_Y2, (X_Y2 == X_Y ? AL4.AL4_system
      .Substring(((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_source.get_str(X_Y), 0, X_X - 1) : "") +
      AL4.AL4_system.Substring(
