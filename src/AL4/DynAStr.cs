@@ -19,12 +19,8 @@ namespace AL4
     }
     public bool Contains(string s) { return IndexOf(s) >= 0; }
     /// <summary>
-    /// Ordinal search; -1 when absent.
+    /// Ordinal search (List's default string comparer); -1 when absent.
     /// </summary>
-    public int IndexOf(string s)
-    { for (int i = 0; i < items.Count; i++)
-        if (string.Equals(items[i], s, StringComparison.Ordinal)) return i;
-      return -1;
-    }
+    public int IndexOf(string s) { return items.IndexOf(s); }
   } // DynAStr
 } // namespace
