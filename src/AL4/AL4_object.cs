@@ -120,6 +120,7 @@ namespace AL4
       NoneObj_AL4_object.Is_NONE_object = true;
 	  None_obj = NoneObj_AL4_object.hard_link ;
 	  DummyObj_AL4_object = New_nofields().Obj;
+	  dummy_obj = DummyObj_AL4_object.hard_link;
 	  NoneObj_AL4_object.write = DummyObj_AL4_object;
 	  NoneObj_AL4_object.DO = new Noneclass_AL4_object( NoneObj_AL4_object ) ;
 	  DummyObj_AL4_object.DO = new Noneclass_AL4_object( DummyObj_AL4_object ) ;

@@ -920,8 +920,9 @@ namespace AL4
 					S = S.Substring(0, q);
 			}
 			S = System.IO.Path.GetDirectoryName(S);
-			// The result always ends in a backslash, so callers can append a file name directly.
-			if (S[S.Length - 1] != '\\')
+			// A result that is not empty always ends in a backslash, so callers can append a file name
+			// directly; a bare program name gives "" (the current folder).
+			if (S.Length > 0 && S[S.Length - 1] != '\\')
 				S = S + '\\';
 			return S;
 		} // Startup_path
@@ -1019,11 +1020,11 @@ namespace AL4
 		
 		public static void Save_strings(List<string> L, string Path)
 		{ try
-		{ System.IO.StreamWriter st = new System.IO.StreamWriter(Path);
+		{ using System.IO.StreamWriter st = new System.IO.StreamWriter(Path);
 		  for (int i = 0; i < L.Count() ; i++ )
 		    { st.WriteLine(L[i]);
 		    }
-		  // If a write throws, st is not closed; the exception is still recorded in Errors.
+		  // If a write throws, st is still closed; the exception is recorded in Errors.
 		  st.Close();
 		  } catch (Exception e) { Any_exception(e); }
 		} // Save_strings

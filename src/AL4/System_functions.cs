@@ -31,7 +31,7 @@ namespace AL4
     public static int Start_program(string app, string param, bool visible)
     { System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo(app, param);
       info.CreateNoWindow = !visible;
-      return System.Diagnostics.Process.Start(info).Id;
+      using (System.Diagnostics.Process started = System.Diagnostics.Process.Start(info)) return started.Id;
     }
   } // System_functions
 } // namespace

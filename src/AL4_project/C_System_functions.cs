@@ -253,7 +253,7 @@ namespace AL4_project
       {
         // Declare and instantiate an instance of the Process class.
         System.Diagnostics.Process Proc;
-        System.Diagnostics.Process temp291 = new System.Diagnostics.Process();
+        using System.Diagnostics.Process temp291 = new System.Diagnostics.Process();
         System.Diagnostics.Process temp292 = temp291;
         System.Diagnostics.ProcessStartInfo temp293 = new System.Diagnostics.ProcessStartInfo();
         temp293.FileName = X_App;
@@ -272,13 +272,17 @@ namespace AL4_project
           // Both streams are drained before WaitForExit; waiting first could block when the child
           // fills a pipe buffer that nobody reads.
           Proc.Start();
-          // Read the redirected streams first and then wait.
+          // Read the redirected streams first and then wait. Standard error is read beside standard
+          // output, so neither pipe fills while the other is read.
+          System.Threading.Tasks.Task<string> Err_read = null;
           if ( (X_Redirect & 2) != 0 ) // redirect err
-            {if (! Proc.StandardError.EndOfStream) {S_loc+=Proc.StandardError.ReadToEnd();}}
-          // Standard error is read to its end before standard output is touched, so error text
-          // always comes first in the result, ahead of normal output.
+            {Err_read = Proc.StandardError.ReadToEndAsync();}
+          string Std_read = "";
           if ( (X_Redirect & 1) != 0 ) // redirect std
-            {if (! Proc.StandardOutput.EndOfStream) {S_loc+=Proc.StandardOutput.ReadToEnd();}}
+            {if (! Proc.StandardOutput.EndOfStream) {Std_read=Proc.StandardOutput.ReadToEnd();}}
+          // Error text always comes first in the result, ahead of normal output.
+          if (Err_read != null) {S_loc+=Err_read.Result;}
+          S_loc+=Std_read;
           // Wait until process has finished if reads the stuff
           Proc.WaitForExit();
           return S_loc;// return process redirect output

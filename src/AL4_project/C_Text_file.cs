@@ -194,12 +194,13 @@ namespace AL4_project
       // Saves whole dynamic array as lines into a text file.
       string Dirn = "";
       Dirn = C_File_path.M_Extract_path(X_Path);
-      if (!C_File_path.M_Directory_exists(Dirn)) {C_File_path.M_Create_dir(Dirn);} 
+      if (Dirn != "" && !C_File_path.M_Directory_exists(Dirn)) {C_File_path.M_Create_dir(Dirn);} 
       if (C_File_path.M_Exists(X_Path))
         {C_File_path.M_Delete_file(X_Path);} // Because of "Append" parameter !!!
       try
       {
         string directoryName = System.IO.Path.GetDirectoryName(X_Path);
+        if (directoryName == "") {directoryName = ".";} // a bare file name is saved in the current folder
         if (!System.IO.Directory.Exists(directoryName))
           {System.IO.Directory.CreateDirectory(directoryName);}
         // If the directory still cannot be created, false is returned without writing anything.

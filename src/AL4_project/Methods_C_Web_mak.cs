@@ -413,8 +413,7 @@ namespace AL4_project
            X_S, X_I3 + 6));
           // The definition body starts just after "$$DEF+" and the name; for example, with
           // "$$DEF+nav" at column 0, f_Start_pos is 6 + 3 = 9.
-          this.THIS.Do.M_finish_def(X_K, X_I3 + 6 + ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_names
-           .get_str(((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_names.Count - 1).Length, false);
+          this.THIS.Do.M_finish_def(X_K, X_I3, false);
           AL4.AL4_object.Object_assign_hard(ref X_Def, AL4_project.C_Web_mak.St_def.New().Obj);
           ((AL4_project.C_Web_mak.St_def) X_Def.Obj.write).f_Start_line = X_K;
           ((AL4_project.C_Web_mak.St_def) X_Def.Obj.write).f_Start_pos = X_I3 + 6 +
@@ -1018,7 +1017,7 @@ namespace AL4_project
     AL4.AL4_object.Object_assign_hard(ref X_F, AL4_project.C_Text_file.New().Obj);
     ((AL4_project.C_Text_file) X_F.Obj.write).F_Path = AL4_project.C_File_path.M_Extract_path(
      ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_current_file_path) + X_File_n;
-    ((AL4_project.C_Text_file) X_F.Obj.write).F_Encoding = 2;
+    ((AL4_project.C_Text_file) X_F.Obj.write).F_Encoding = 0;
     // A missing include is reported, counted as an error and waits for Enter, and the load then
     // still runs, so the include may add no lines.
     if (!AL4_project.C_File_path.M_Exists(((AL4_project.C_Text_file) X_F.Obj).F_Path)) {

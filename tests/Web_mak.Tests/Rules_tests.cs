@@ -34,6 +34,7 @@ namespace Web_mak.Tests
     public void Hard_list_keeps_what_it_holds_and_releases_what_it_drops()
     {
       AL4_object.init_class_AL4_object();
+      Assert.Same(AL4_object.DummyObj_AL4_object.hard_link, AL4_object.Dummy_obj);
       C_Web_mak.St_def.init_class_St_def();
       Ref_obj none = C_Web_mak.St_def.NoneObj_St_def.hard_link;
       DynAObjHard list = new DynAObjHard(none);
@@ -65,6 +66,10 @@ namespace Web_mak.Tests
       Assert.Equal("d" + sep, C_String_functions.M_Trailing_slash("d"));
       Assert.Equal("d\\", C_String_functions.M_Trailing_slash("d\\"));
       Assert.Equal("" + sep, C_String_functions.M_Trailing_slash(""));
+      DynAStr lines = new DynAStr();
+      lines.Add("a");
+      Assert.True(C_Text_file.M_do_Save("bare.htm", lines, 2, "\r\n"));
+      Assert.Equal("a\r\n", File.ReadAllText("bare.htm"));
     }
 
     [Fact]
