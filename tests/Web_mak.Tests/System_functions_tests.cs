@@ -35,15 +35,15 @@ namespace Web_mak.Tests
     }
 
     [Fact]
-    public void Programs_run_with_and_without_redirection()
+    public async System.Threading.Tasks.Task Programs_run_with_and_without_redirection()
     {
       Assert.Equal("hi\n", C_System_functions.M_execute_program_LOCAL("echo", "hi", 1));
       Assert.Equal("", C_System_functions.M_execute_program_LOCAL("ls", "no-such-file", 1));
       Assert.Contains("no-such-file", C_System_functions.M_execute_program_LOCAL("ls", "no-such-file", 2));
       var both = System.Threading.Tasks.Task.Run(() =>
         C_System_functions.M_execute_program_LOCAL("sh", "-c \"head -c 200000 /dev/zero | tr '\\0' y; echo e >&2\"", 3));
-      Assert.True(both.Wait(30000));
-      Assert.Equal("e\n" + new string('y', 200000), both.Result);
+      Assert.Same(both, await System.Threading.Tasks.Task.WhenAny(both, System.Threading.Tasks.Task.Delay(30000)));
+      Assert.Equal("e\n" + new string('y', 200000), await both);
       string path = Environment.GetEnvironmentVariable("PATH");
       string stubs = AppContext.BaseDirectory;
       while (!File.Exists(Path.Combine(stubs, "stubs", "cmd.exe"))) stubs = Path.GetDirectoryName(stubs);
