@@ -3,7 +3,6 @@ using AL4;
 
 namespace AL4_project
 {
-  #region SECTION 1 — CLASS INTERFACE: C_File_path
   public class C_File_path : AL4_object
   {
     /// <summary>Object instance0.</summary>
@@ -67,9 +66,7 @@ namespace AL4_project
         NoneObj_St_file_detail.write = DummyObj_St_file_detail;
       }
     }
-  #endregion
 
-  #region SECTION 2 — FUNCTIONS
     // The code was written for Windows: both / and \ end a folder's name in a path. The file
     // functions pass the path on as it is, as C_Text_file does.
     private static int last_separator(string X_Path)
@@ -158,6 +155,5 @@ namespace AL4_project
       }
       catch { return false; }
     }
-  #endregion
   }
 }

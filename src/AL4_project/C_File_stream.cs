@@ -3,7 +3,6 @@ using AL4;
 
 namespace AL4_project
 {
-  #region SECTION 1 — CLASS INTERFACE: C_File_stream
   public class C_File_stream : C_Stream
   {
     /// <summary>Object instance0.</summary>
@@ -50,6 +49,5 @@ namespace AL4_project
       Result.F_native = new System.IO.FileStream(X_Path, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
       return Result.hard_link;
     }
-  #endregion
   }
 }

@@ -4,7 +4,6 @@ using AL4;
 
 namespace AL4_project
 {
-  #region SECTION 2 — SIGNATURES (methods-class method declarations)
   public class Methods_C_Stream : Methods_AL4_object
   {
     public C_Stream THIS {
@@ -89,9 +88,7 @@ namespace AL4_project
       base.DESTRUCT();
     }
   }
-  #endregion
 
-  #region SECTION 1 — CLASS INTERFACE: C_Stream
   public class C_Stream : AL4_object
   {
     public Methods_C_Stream Do
@@ -154,7 +151,6 @@ namespace AL4_project
       }
       return F_reader;
     }
-  #endregion
   }
 }
 

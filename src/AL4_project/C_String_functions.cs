@@ -3,7 +3,6 @@ using AL4;
 
 namespace AL4_project
 {
-  #region SECTION 1 — CLASS INTERFACE: C_String_functions
   public class C_String_functions : AL4_object
   {
     /// <summary>Object instance0.</summary>
@@ -38,9 +37,7 @@ namespace AL4_project
       NoneObj_C_String_functions.DO  = new Noneclass_AL4_object(NoneObj_C_String_functions);
       DummyObj_C_String_functions.DO = new Noneclass_AL4_object(DummyObj_C_String_functions);
     }
-  #endregion
 
-  #region SECTION 2 — FUNCTIONS
     // function M_Lower
 
     public static string M_Lower(string X_S)
@@ -146,6 +143,5 @@ namespace AL4_project
       string Rx = "^" + System.Text.RegularExpressions.Regex.Escape(X_Pattern).Replace("%", ".*").Replace("\\?", ".") + "$";
       return System.Text.RegularExpressions.Regex.IsMatch(X_S, Rx, System.Text.RegularExpressions.RegexOptions.Singleline);
     }
-  #endregion
   }
 }

@@ -3,34 +3,25 @@ using AL4;
 
 namespace AL4_project
 {
-  #region SECTION 2 — SIGNATURES (methods-class method declarations)
   public class Methods_C_System_functions : Methods_AL4_object
   {
     public Methods_C_System_functions(C_System_functions obj_this) { this.This_obj = obj_this;  }
     public Methods_C_System_functions () {}
   }
-  #endregion
 
-  #region SECTION 1 — CLASS INTERFACE: C_System_functions
   public class C_System_functions : AL4_object
   {
-    // -------------------------------------------------------------------------
-    // NAV METHODS — return method-dispatch wrapper.
-    // -------------------------------------------------------------------------
     public Methods_C_System_functions Do
     {// exact name!
       get { return (Methods_C_System_functions)this.DO; }
     }
 
-    // Companion NAV wrappers
     public C_System_functions Write
     {
       get { return (C_System_functions)this.write; }
       set { this.write = value; }
     }
-  #endregion
 
-  #region SECTION 2 — METHODS CLASS
     public static int First_localize_item = 0;
     public static FixAStr DATA = new FixAStr(new string[] { "" });
 
@@ -393,7 +384,6 @@ namespace AL4_project
       for (int i=0; i<X_Source.Count; i++)
         X_Dest.set_int(i, X_Source.get_int(i));
     }
-  #endregion
   }
 
 }

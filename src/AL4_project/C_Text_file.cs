@@ -4,7 +4,6 @@ using AL4;
 
 namespace AL4_project
 {
-  #region SECTION 2 — SIGNATURES (methods-class method declarations)
   public class Methods_C_Text_file : Methods_AL4_object
   {
     public C_Text_file THIS {
@@ -32,28 +31,20 @@ namespace AL4_project
     }
 
   }
-  #endregion
 
-  #region SECTION 1 — CLASS INTERFACE: C_Text_file
   public class C_Text_file : AL4_object
   {
-    // -------------------------------------------------------------------------
-    // NAV METHODS — return method-dispatch wrapper.
-    // -------------------------------------------------------------------------
     public Methods_C_Text_file Do
     {// exact name!
       get { return (Methods_C_Text_file)this.DO; }
     }
 
-    // Companion NAV wrappers
     public C_Text_file Write
     {
       get { return (C_Text_file)this.write; }
       set { this.write = value; }
     }
-  #endregion
 
-  #region SECTION 3 — METHODS CLASS
     public static int First_localize_item = 0;
     public static FixAStr DATA = new FixAStr(new string[] { "" });
     public byte F_Encoding; // Encoding constant
@@ -258,7 +249,6 @@ namespace AL4_project
         return false;
       }
     }
-  #endregion
   }
 }
 
