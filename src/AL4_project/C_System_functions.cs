@@ -243,14 +243,9 @@ namespace AL4_project
       try
       {
         // Declare and instantiate an instance of the Process class.
-        System.Diagnostics.Process Proc;
-        using System.Diagnostics.Process temp291 = new System.Diagnostics.Process();
-        System.Diagnostics.Process temp292 = temp291;
-        System.Diagnostics.ProcessStartInfo temp293 = new System.Diagnostics.ProcessStartInfo();
-        temp293.FileName = X_App;
-        temp293.Arguments = X_Param;
-        temp292.StartInfo = temp293;
-        Proc = temp291;
+        using System.Diagnostics.Process Proc = new System.Diagnostics.Process();
+        Proc.StartInfo.FileName = X_App;
+        Proc.StartInfo.Arguments = X_Param;
         if (X_Redirect != 0) // if there is redirection
         {
           // Set the StartInfo's UseShellExecute to false allows redirect StandardOutput and StandardError
