@@ -76,7 +76,7 @@ namespace AL4_project
       // Encoding codes: 0 system default, 1 ASCII, 2 UTF-8, 3 UTF-16 LE, 4 UTF-16 BE, 5 UTF-7, 6
       // UTF-32. Other values fall back to the reader or writer default.
       Result.F_Encoding = 0;// Default encoding on your system
-      Result.F_Line_end = ((char)((int)'\r')).ToString() + ((char)((int)'\n')).ToString();
+      Result.F_Line_end = "\r\n";
     }
     /// <summary>Create new initializied Object C_Text_file with Allocation.</summary> 
     public static Ref_obj New_nofields()
@@ -146,13 +146,13 @@ namespace AL4_project
         myEncoding = null;
         // Select the encoding scheme
         switch (X_Encoding) {
-          case (byte)0: myEncoding = System.Text.Encoding.Default;          break; 
-          case (byte)1: myEncoding = System.Text.Encoding.ASCII;            break;
-          case (byte)2: myEncoding = System.Text.Encoding.UTF8;             break;
-          case (byte)3: myEncoding = System.Text.Encoding.Unicode;          break;
-          case (byte)4: myEncoding = System.Text.Encoding.BigEndianUnicode; break;
-          case (byte)5: myEncoding = System.Text.Encoding.UTF7;             break;
-          case (byte)6: myEncoding = System.Text.Encoding.UTF32;            break;
+          case 0: myEncoding = System.Text.Encoding.Default;          break; 
+          case 1: myEncoding = System.Text.Encoding.ASCII;            break;
+          case 2: myEncoding = System.Text.Encoding.UTF8;             break;
+          case 3: myEncoding = System.Text.Encoding.Unicode;          break;
+          case 4: myEncoding = System.Text.Encoding.BigEndianUnicode; break;
+          case 5: myEncoding = System.Text.Encoding.UTF7;             break;
+          case 6: myEncoding = System.Text.Encoding.UTF32;            break;
         }
         // Use default encoding to read text
         if (myEncoding == null) {myFile = new System.IO.StreamReader(X_Path);}
@@ -200,15 +200,15 @@ namespace AL4_project
         System.Text.Encoding myEncoding = null;
         // Select the encoding scheme
         switch (X_Encoding) {
-          case (byte)0: myEncoding = System.Text.Encoding.Default;          break; 
-          case (byte)1: myEncoding = System.Text.Encoding.ASCII;            break;
+          case 0: myEncoding = System.Text.Encoding.Default;          break; 
+          case 1: myEncoding = System.Text.Encoding.ASCII;            break;
           // UTF-8 saves are written without a byte order mark, unlike the UTF-8 choice used for
           // loading.
-          case (byte)2: myEncoding = new System.Text.UTF8Encoding(false);   break; // No preamble BOM !!!
-          case (byte)3: myEncoding = System.Text.Encoding.Unicode;          break;
-          case (byte)4: myEncoding = System.Text.Encoding.BigEndianUnicode; break;
-          case (byte)5: myEncoding = System.Text.Encoding.UTF7;             break;
-          case (byte)6: myEncoding = System.Text.Encoding.UTF32;            break;
+          case 2: myEncoding = new System.Text.UTF8Encoding(false);   break; // No preamble BOM !!!
+          case 3: myEncoding = System.Text.Encoding.Unicode;          break;
+          case 4: myEncoding = System.Text.Encoding.BigEndianUnicode; break;
+          case 5: myEncoding = System.Text.Encoding.UTF7;             break;
+          case 6: myEncoding = System.Text.Encoding.UTF32;            break;
         }
         System.IO.StreamWriter myFile;
         if (myEncoding == null) {
@@ -226,7 +226,7 @@ namespace AL4_project
             // Unless the line end is a bare LF, each lone CR inside a line becomes CRLF. The scan
             // runs backwards so inserts don't shift unchecked positions; for example "a\rb"
             // becomes "a\r\nb". A CR in the last position is never checked.
-            if (X_Line_end != ((char)((int)'\n')).ToString()) {
+            if (X_Line_end != "\n") {
               for (int k=w.Length-2; k>=0; k--) {
                 if (w[k] == '\r' && w[k+1] != '\n') {
                   w = w.Substring(0, k+1) + '\n' + w.Substring(k+1);
