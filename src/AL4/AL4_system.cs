@@ -780,10 +780,7 @@ namespace AL4
 		
 		// safety conversions
 		public static int RealAsInt (double X) { return (int)X; }
-		/// <summary>
-		/// The cast to int does nothing here, because the argument is already an int.
-		/// </summary>
-		public static int EnumAsInt (int X) { return (int)X; }
+		public static int EnumAsInt (int X) { return X; }
 		
 		// convert for printing 16 bit binary value as hex (4 hex digits) into string
 		private static string hex16(int value16)
