@@ -312,10 +312,10 @@ namespace AL4_project
     ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj.write).F_out_set_line = -1;
     // The current path and filter are saved and restored in finally, so nested or later calls see
     // their previous values.
-    string X_Data_0 = ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_current_file_path;
+    string X_Saved_file_path = ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_current_file_path;
     try {
      ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj.write).F_current_file_path = X_Path;
-     string X_Data_1 = ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_current_filter;
+     string X_Saved_filter = ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_current_filter;
      try {
       ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj.write).F_current_filter = X_Filter;
       ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj.write).F_output = AL4_project.C_String_functions
@@ -699,11 +699,11 @@ namespace AL4_project
       } //if
      } //try
      finally {
-      ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj.write).F_current_filter = X_Data_1;
+      ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj.write).F_current_filter = X_Saved_filter;
      } //try
     } //try
     finally {
-     ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj.write).F_current_file_path = X_Data_0;
+     ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj.write).F_current_file_path = X_Saved_file_path;
     } //try
     if (((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_verbose) {
      AL4.AL4_system.Write("--- end of filter " + X_Filter + "" + '\x0D' + '\x0A');
@@ -1279,7 +1279,7 @@ namespace AL4_project
   /// </summary>
   public virtual void M_finish_def(int X_Y, int X_X, bool X_Must) //AL4_project.Methods_C_Web_mak.M_finish_def
   {
-   AL4.Ref_obj X_R_R_ = AL4_project.C_Web_mak.St_def.New();
+   AL4.Ref_obj X_Def = AL4_project.C_Web_mak.St_def.New();
    try {
     if (X_Must && ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_def.Count == 0) {
      AL4.AL4_system.Write("Command $$END at line " + AL4.AL4_system.Str(X_Y) + ": there are no $$DEF to end" +
@@ -1292,15 +1292,15 @@ namespace AL4_project
     } //if
     // St_def entries are structures stored as copies, so the entry is cloned, changed, and stored
     // back.
-    AL4.AL4_object.Object_assign_hard(ref X_R_R_, ((AL4.Structure_any) ((AL4_project.C_Web_mak) this.THIS.hard_link
+    AL4.AL4_object.Object_assign_hard(ref X_Def, ((AL4.Structure_any) ((AL4_project.C_Web_mak) this.THIS.hard_link
      .Obj).F_def.get_obj(((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_def.Count - 1).Obj).Clone().Obj);
-    ((AL4_project.C_Web_mak.St_def) X_R_R_.Obj.write).f_End_line = X_Y;
-    ((AL4_project.C_Web_mak.St_def) X_R_R_.Obj.write).f_End_pos = X_X;
+    ((AL4_project.C_Web_mak.St_def) X_Def.Obj.write).f_End_line = X_Y;
+    ((AL4_project.C_Web_mak.St_def) X_Def.Obj.write).f_End_pos = X_X;
     ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj.write).F_def.set_obj(((AL4_project.C_Web_mak) this.THIS
-     .hard_link.Obj).F_def.Count - 1, ((AL4.Structure_any) X_R_R_.Obj).Clone());
+     .hard_link.Obj).F_def.Count - 1, ((AL4.Structure_any) X_Def.Obj).Clone());
    } //try
    finally {
-    X_R_R_.Ref_dec_hard();
+    X_Def.Ref_dec_hard();
    } //try
   } //Methods_C_Web_mak.M_finish_def
 
