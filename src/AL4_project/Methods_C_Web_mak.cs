@@ -380,7 +380,7 @@ namespace AL4_project
       // Pass one collects definitions, includes, replacements and output redirects; the bound is
       // effectively infinite because $$INCLUDE inserts lines into F_source while the loop runs, so
       // the count is rechecked on each step instead of fixed at the start.
-      for (int X_I2 = 2147483646 + 1, X_K = 0 + 0; X_K < X_I2; X_K++) {
+      for (int X_I2 = int.MaxValue, X_K = 0; X_K < X_I2; X_K++) {
        if ((AL4.AL4_system.global_activity_counter = AL4.AL4_system.global_activity_counter - 1) < 0) {
         AL4.AL4_system.check_long_operation();
        } //if
@@ -610,7 +610,7 @@ namespace AL4_project
       } //for
       // Walked backwards because M_remove_td_bad_class deletes lines after the current one; going
       // down keeps the indexes of lines still to be visited valid.
-      for (int X_I7 = ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_source.Count - 1, X_J6 = -1 + 0;
+      for (int X_I7 = ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_source.Count - 1, X_J6 = -1;
        X_I7 > X_J6; X_I7--) {
        if ((AL4.AL4_system.global_activity_counter = AL4.AL4_system.global_activity_counter - 1) < 0) {
         AL4.AL4_system.check_long_operation();
@@ -1070,7 +1070,7 @@ namespace AL4_project
       } //if
       // Lines before the $$START! marker are deleted; the text before the marker on its own line
       // was already cut.
-      for (X_I = X_J2 - 1, X_J = -1 + 0; X_I > X_J; X_I--) {
+      for (X_I = X_J2 - 1, X_J = -1; X_I > X_J; X_I--) {
        if ((AL4.AL4_system.global_activity_counter = AL4.AL4_system.global_activity_counter - 1) < 0) {
         AL4.AL4_system.check_long_operation();
        } //if
@@ -1434,7 +1434,7 @@ namespace AL4_project
   public virtual void M_create_content() //AL4_project.Methods_C_Web_mak.M_create_content
   {
    string X_S = "";
-   for (int X_I2 = ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_source.Count - 1 + 1, X_J2 = 0 + 0; X_J2 <
+   for (int X_I2 = ((AL4_project.C_Web_mak) this.THIS.hard_link.Obj).F_source.Count - 1 + 1, X_J2 = 0; X_J2 <
     X_I2; X_J2++) {
     if ((AL4.AL4_system.global_activity_counter = AL4.AL4_system.global_activity_counter - 1) < 0) {
      AL4.AL4_system.check_long_operation();
