@@ -429,7 +429,7 @@ R = X_S;
   S = M_scan_name(R, 5 + X_Pos);
   Result = X_Filter.Equals(S);
   P = 5 + X_Pos + S.Length;
-  if ((("\u002C").Equals(AL4_system.Single_symbol(R, P)) == false))
+  if (((",").Equals(AL4_system.Single_symbol(R, P)) == false))
   {
     return Result;
   
