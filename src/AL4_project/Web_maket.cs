@@ -98,11 +98,8 @@ public override Ref_obj NONE_obj_instance()
 }
 
 static C_Web_mak(){
- string[] data_t1 = 
-{
-""};
  DATA =
-new FixAStr(data_t1);
+new FixAStr(new string[] {""});
 
 
 }
